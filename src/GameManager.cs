@@ -53,8 +53,10 @@ public class GameManager : MonoBehaviour {
 	float levelFailCheckTimer;
 	bool missionSuccess;
 	int level_Enemy_Count;
+	float levelTime;
 	bool briefFinishedFlag;
 	bool briefingFlag;
+	Coroutine panelDelay;
 
 	public AudioSource[] briefSounds;
 	
@@ -158,6 +160,8 @@ public class GameManager : MonoBehaviour {
 			break;
 		}
 		
+		levelTime = MainGameInfo.gameTime;
+		
 		// Gameplay starts paused so input and the timer hold still until the briefing ends or is
 		// skipped.
 		MainGameInfo.pauseFlag = true;
@@ -254,8 +258,8 @@ public class GameManager : MonoBehaviour {
 		gameTime.text = Mathf.Clamp(Mathf.FloorToInt(MainGameInfo.gameTime), 0, Mathf.FloorToInt(MainGameInfo.gameTime)).ToString();
 		healthSlider.value = MainGameInfo.health / 100.0f;
 		
-		// The step size is deltaTime over the time left, so it grows as the clock runs down.
-		fillAmount.fillAmount -= Time.deltaTime / MainGameInfo.gameTime;
+		// The bar shows the time left as a share of the mission's time, in step with the countdown.
+		fillAmount.fillAmount = MainGameInfo.gameTime / levelTime;
 		
 		if(MainGameInfo.currentMission == 8)
 		{
@@ -549,8 +553,13 @@ public class GameManager : MonoBehaviour {
 		pausePanel.SetActive(true);
 		pausePanel.GetComponent<TweenAlpha>().PlayForward();
 		
-		// Time stops after 0.5 s so the pause panel's fade can play first.
-		StartCoroutine(ActionDelay(0.5f));
+		// Time stops after 0.5 s so the pause panel's fade can play first; a resume's pending hide
+		// is stopped so that it cannot close this pause panel.
+		if(panelDelay != null)
+		{
+			StopCoroutine(panelDelay);
+		}
+		panelDelay = StartCoroutine(ActionDelay(0.5f));
 	}
 	
 	IEnumerator ActionDelay(float val)
@@ -561,7 +570,9 @@ public class GameManager : MonoBehaviour {
 	
 	public void OnResumeButtonPressed()
 	{
-		// Time must restart before the reverse fades, or they would stay frozen at timeScale 0.
+		// The pause's pending time stop is stopped so that it cannot freeze play again, and time
+		// must restart before the reverse fades, or they would stay frozen at timeScale 0.
+		StopCoroutine(panelDelay);
 		Time.timeScale = 1;
 		mainUIPanel.SetActive(true);
 		myTouchController.gameObject.SetActive(true);
@@ -569,7 +580,7 @@ public class GameManager : MonoBehaviour {
 		backgroundPanel.GetComponent<TweenAlpha>().PlayReverse();
 		pausePanel.GetComponent<TweenAlpha>().PlayReverse();
 		
-		StartCoroutine(ReverseActionDelay(1));
+		panelDelay = StartCoroutine(ReverseActionDelay(1));
 	}
 	
 	IEnumerator ReverseActionDelay(float val)

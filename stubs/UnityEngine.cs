@@ -194,6 +194,14 @@ namespace UnityEngine
 		{
 			coroutines.RemoveAll(coroutine => coroutine.routine == routine);
 		}
+
+		/// <summary>
+		/// Stops the coroutine that StartCoroutine returned.
+		/// </summary>
+		public void StopCoroutine(Coroutine coroutine)
+		{
+			coroutines.Remove(coroutine);
+		}
 	}
 
 	public class Coroutine

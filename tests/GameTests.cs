@@ -371,6 +371,12 @@ public class GameTests
 		Assert.False(Active("pausePanel"));
 		Assert.Equal(1f, Time.timeScale);
 
+		Run("click OnPauseButtonPressed", "wait 0.2", "click OnResumeButtonPressed", "wait 0.6");
+		Assert.Equal(1f, Time.timeScale);
+		Run("click OnPauseButtonPressed", "wait 1");
+		Assert.True(Active("pausePanel"));
+		Run("click OnResumeButtonPressed");
+
 		Run("kill", "wait 5", "key Escape");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Active("mainUIPanel"));
