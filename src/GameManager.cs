@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour {
 		
 		else
 		{
-			bulletNumber.text = (MainGameInfo.currentBulletCount).ToString();
+			bulletNumber.text = MainGameInfo.currentBulletCount.ToString();
 		}
 		enemyNumber.text = (level_Enemy_Count - MainGameInfo.killedNumber).ToString();
 		// Shows whole seconds with a floor of 0: 12.7 shows 12, and -0.3 shows 0 instead of a
